@@ -248,6 +248,11 @@ internal partial class Module1
         return *(ushort*)((nint)obj + 116);
     }
 
+    internal static unsafe CMaterial* ObjectGetMaterial(CObject* obj, ushort iMaterial)
+    {
+        return (CMaterial*)(*(int*)(iMaterial * 4 + *(int*)((nint)obj + 120)));
+    }
+
     internal static unsafe ushort ObjectGetFrameCount(CObject* obj)
     {
         return *(ushort*)((nint)obj + 160);
@@ -852,5 +857,19 @@ internal partial class Module1
         // Called after all four components are written, so it sees the finished quaternion.
         bjm(quaternion);
         return quaternion;
+    }
+
+    /// <summary>
+    /// Divides the quaternion by its length; a quaternion of length 0 stays as it is.
+    /// </summary>
+    internal static unsafe void bjm(CQuaternion* quaternion)
+    {
+        float* components = (float*)quaternion;
+        double length = Math.Sqrt((double)components[0] * components[0] + (double)components[1] * components[1]
+            + (double)components[2] * components[2] + (double)components[3] * components[3]);
+        for (int i = 0; length != 0d && i < 4; i++)
+        {
+            components[i] = (float)(components[i] / length);
+        }
     }
 }

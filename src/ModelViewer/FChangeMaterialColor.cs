@@ -28,6 +28,17 @@ namespace ModelViewer
 
 		private bool ApplyClicked;
 
+		/// <summary>
+		/// Hands back the chosen colours, the transparency as the diffuse alpha (0% gives 255), and
+		/// whether Apply was pressed.
+		/// </summary>
+		public bool GetCollectedData(ref Color Diffuse, ref Color Emissive)
+		{
+			Diffuse = System.Drawing.Color.FromArgb((int)((100 - TransparencyTrackBar.Value) * 2.55), DiffusePanel.BackColor);
+			Emissive = EmissivePanel.BackColor;
+			return ApplyClicked;
+		}
+
 		private void TransparencyTrackBar_ValueChanged(object sender, EventArgs e)
 		{
 			TransparencyLabel.Text = "Transparency (currently " + TransparencyTrackBar.Value + "%):";

@@ -9,6 +9,41 @@ namespace ModelViewer
 		private bool ApplyClicked;
 		private uint nTextureStage;
 
+		internal const string TextureFilter =
+						"All supported file formats (*.png, *.bmp, *.tga, *.jpg, *.dds, *.ppm, *dib)|*.png;*.bmp;*.tga;*.jpg;*.dds;*.ppm;*dib"
+						+ "|Portable network graphics (*.png)|*.png"
+						+ "|Microsoft Bitmaps (*.bmp)|*.bmp"
+						+ "|Truevision Targa files (*.tga)|*.tga"
+						+ "|JPEG image files (*.jpg)|*.jpg"
+						+ "|Direct Draw surfaces (*.dds)|*.dds"
+						+ "|Portable pixmap files (*.ppm)|*.ppm"
+						+ "|Device independent bitmaps (*.dib)|*.dib"
+						+ "|All files|*.*";
+
+		/// <summary>
+		/// One row per stage, filled from the buffers, which must hold nTextureStage items each. A
+		/// row after the first is shown only when the row before has a texture.
+		/// </summary>
+		unsafe public FChangeMultiTexturing(uint nTextureStage, string[] pTextureFile, ushort* piTexCoordSet, U3DMV_TEXTURE_OPERATION* pTextureOperation)
+		{
+			InitializeComponent();
+			this.nTextureStage = nTextureStage;
+			for (ushort k = 0; k < 8; ++k)
+			{
+				TextureCoordinate.Items.Add("" + k);
+			}
+			foreach (U3DMV_TEXTURE_OPERATION Operation in Enum.GetValues(typeof(U3DMV_TEXTURE_OPERATION)))
+			{
+				TextureOperation.Items.Add(TextureOperationEnumToString(Operation));
+			}
+			for (int i = 0; i < nTextureStage; ++i)
+			{
+				TexturingDataGridView.Rows.Add("" + i, pTextureFile[i], null, "" + piTexCoordSet[i], TextureOperationEnumToString(pTextureOperation[i]));
+				TexturingDataGridView.Rows[i].Visible = i == 0 || pTextureFile[i - 1].Length > 2;
+			}
+			ApplyClicked = false;
+		}
+
 		/// <summary>
 		/// Fills one entry per stage in each caller-owned buffer; each must hold at least
 		/// nTextureStage items. Returns whether Apply was pressed, but the buffers are filled
@@ -119,16 +154,7 @@ namespace ModelViewer
 						Dlg.FileName = "";
 					}
 
-					Dlg.Filter =
-						"All supported file formats (*.png, *.bmp, *.tga, *.jpg, *.dds, *.ppm, *dib)|*.png;*.bmp;*.tga;*.jpg;*.dds;*.ppm;*dib"
-						+ "|Portable network graphics (*.png)|*.png"
-						+ "|Microsoft Bitmaps (*.bmp)|*.bmp"
-						+ "|Truevision Targa files (*.tga)|*.tga"
-						+ "|JPEG image files (*.jpg)|*.jpg"
-						+ "|Direct Draw surfaces (*.dds)|*.dds"
-						+ "|Portable pixmap files (*.ppm)|*.ppm"
-						+ "|Device independent bitmaps (*.dib)|*.dib"
-						+ "|All files|*.*";
+					Dlg.Filter = TextureFilter;
 					Dlg.ShowDialog();
 					// The file name is written back even when the dialog is cancelled, so the
 					// prior path survives only because it was preset.

@@ -106,8 +106,10 @@ namespace ModelViewer
 		    var flag = false;
 		    try
 		    {
-			    this.InitializeComponent();
+			    // Set first: under Mono the form's auto-scaling resizes the 3D area inside
+			    // InitializeComponent, and U3DResize hands the viewer on.
 			    this.pModelViewer = pModelViewer;
+			    this.InitializeComponent();
 			    flag = true;
 		    }
 		    finally
@@ -477,7 +479,7 @@ namespace ModelViewer
 	        var pModelViewer = this.pModelViewer;
 	        // The native window handle is destroyed and its field zeroed before the viewer is shut
 	        // down, so later code sees no live window.
-	        Module1.DestroyWindow(*(int*)((nint)pModelViewer + 65268));
+	        Module1.DestroyWindow((HWND__*)(*(int*)((nint)pModelViewer + 65268)));
 	        *(int*)((nint)pModelViewer + 65268) = 0;
 	        Module1.cgk((CUltimate3D*)pModelViewer);
 	        *((byte*)pModelViewer + 65272) = 1;
@@ -491,13 +493,13 @@ namespace ModelViewer
                 // A cancelled dialog leaves FileName empty; the length check skips names of two
                 // characters or fewer, so only a plausible path reaches the native loader.
                 if (openFileDialog.FileName != null && openFileDialog.FileName.Length > 2) {
-                    var ptr = Module1.bie(openFileDialog.FileName);
-                    var ptr2 = Module1.bie(GetFilePassword(openFileDialog.FileName));
+                    var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+                    var ptr2 = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
                     // A freshly opened model starts with resource export off until Save As sets it
                     // again.
                     ExportResources = false;
                     Module1.bgi(this.pModelViewer, ptr, ptr2);
-                    // The strings from bie are released with coh after the native call, in both
+                    // The strings from StringToCharArray are released with coh after the native call, in both
                     // this method and the save paths; each pointer is checked for null before
                     // release.
                     if (ptr != null) {
@@ -519,8 +521,8 @@ namespace ModelViewer
                         // The frame slider is only usable when the model reports more than one
                         // frame; with exactly one frame it stays disabled but its maximum is still
                         // set from the count.
-                        this.trackBar1.Enabled = ((uint)(*(int*)((nint)Module1.bia(pModelViewer) + 156)) > 1u);
-                        var num2 = (uint)(*(int*)((nint)Module1.bia(this.pModelViewer) + 156));
+                        this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer)) > 1u;
+                        var num2 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
                         this.trackBar1.Maximum = (int)num2;
                         // Resetting Value to 0 fires ValueChanged, which shows frame 0 through
                         // U3DUpdateFrame.
@@ -644,8 +646,8 @@ namespace ModelViewer
 		        this.OutputFile = fSaveEncrypted.OutputFile;
 		        this.Password = fSaveEncrypted.Password;
 		        this.ExportResources = fSaveEncrypted.ExportResources;
-		        var ptr = Module1.bie(this.OutputFile);
-		        var ptr2 = Module1.bie(this.Password);
+		        var ptr = Module1.StringToCharArray(this.OutputFile);
+		        var ptr2 = Module1.StringToCharArray(this.Password);
 		        Module1.bgj(this.pModelViewer, ptr, ptr2, this.ExportResources);
 		        if (ptr != null) {
 			        Module1.coh(ptr);
@@ -733,8 +735,8 @@ namespace ModelViewer
                 return;
             }
 
-            var ptr = Module1.bie(openFileDialog.FileName);
-            var ptr2 = Module1.bie(GetFilePassword(openFileDialog.FileName));
+            var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+            var ptr2 = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
             var pModelViewer = this.pModelViewer;
             var num = *(ushort*)((nint)pModelViewer + 65274);
             Module1.bty(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56), ptr, ptr2);
@@ -754,8 +756,8 @@ namespace ModelViewer
                 return;
             }
 
-            this.trackBar1.Enabled = ((uint)(*(int*)((nint)Module1.bia(pModelViewer2) + 156)) > 1u);
-            var num3 = (uint)(*(int*)((nint)Module1.bia(this.pModelViewer) + 156));
+            this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer2)) > 1u;
+            var num3 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
             this.trackBar1.Maximum = (int)num3;
             this.trackBar1.Value = 0;
         }
@@ -791,6 +793,233 @@ namespace ModelViewer
             using var fHelpFile = new FHelpFile();
 	        fHelpFile.ShowDialog();
 	        Module1.bgh(this.pModelViewer);
+        }
+
+        private unsafe void LoadForm(object sender, EventArgs e) {
+	        // The engine draws into the 3D area, so it starts on that panel's window.
+	        *(int*)((nint)this.pModelViewer + 65268) = this.Ultimate3DArea.Handle.ToInt32();
+	        Module1.Ultimate3DInitialize((CUltimate3D*)this.pModelViewer, this.Ultimate3DArea.Width, this.Ultimate3DArea.Height);
+	        SwitchModelLoadedState(false);
+        }
+
+        private string GetFilePassword(string FileName) {
+	        // Only the viewer's own .u3d files carry a password.
+	        if (!FileName.ToLower().EndsWith(".u3d")) {
+		        return "";
+	        }
+
+	        return Microsoft.VisualBasic.Interaction.InputBox("Password of " + FileName + ":", "Password");
+        }
+
+        private unsafe void SaveFile(object sender, EventArgs e) {
+	        var ptr = Module1.StringToCharArray(this.OutputFile);
+	        var ptr2 = Module1.StringToCharArray(this.Password);
+	        Module1.bgj(this.pModelViewer, ptr, ptr2, this.ExportResources);
+	        Module1.coh(ptr);
+	        Module1.coh(ptr2);
+        }
+
+        private unsafe void saveScreenshotToolStripMenuItem_Click(object sender, EventArgs e) {
+	        using var saveFileDialog = new SaveFileDialog();
+	        saveFileDialog.Filter = "Bitmaps (*.bmp)|*.bmp|Portable network graphics (*.png)|*.png|JPEG image files (*.jpg)|*.jpg";
+	        saveFileDialog.ShowDialog();
+	        if (saveFileDialog.FileName != null && saveFileDialog.FileName.Length > 2) {
+		        var ptr = Module1.StringToCharArray(saveFileDialog.FileName);
+		        Module1.bgh(this.pModelViewer);
+		        Module1.Ultimate3DSaveScreenshot((CUltimate3D*)this.pModelViewer, ptr);
+		        Module1.coh(ptr);
+	        }
+        }
+
+        /// <summary>
+        /// Runs one geometry edit on the selected object, when a model is loaded, and redraws.
+        /// </summary>
+        private unsafe void EditGeometry(Action<int> Edit) {
+	        var obj = (int)Module1.ModelViewerGetSelectedObject(this.pModelViewer);
+	        if (obj != 0) {
+		        Edit(obj);
+		        Module1.bgh(this.pModelViewer);
+	        }
+        }
+
+        private void recalculateNormalsToolStripMenuItem_Click(object sender, EventArgs e) {
+	        EditGeometry(Module1.ObjectRecalculateNormals);
+        }
+
+        private void smoothNormalsToolStripMenuItem_Click(object sender, EventArgs e) {
+	        EditGeometry(Module1.ObjectSmoothNormals);
+        }
+
+        private void createShadowOptimizedGeometryToolStripMenuItem_Click(object sender, EventArgs e) {
+	        EditGeometry(Module1.ObjectCreateShadowOptimizedGeometry);
+        }
+
+        private void applyCelshadingToolStripMenuItem_Click(object sender, EventArgs e) {
+	        EditGeometry(Module1.ObjectApplyCelShading);
+        }
+
+        private unsafe CMaterial* GetSelectedMaterial(ushort iSelectedMaterial) {
+	        return Module1.ObjectGetMaterial(Module1.ModelViewerGetSelectedObject(this.pModelViewer),
+		        Module1.ModelViewerGetMaterial(this.pModelViewer, iSelectedMaterial));
+        }
+
+        private unsafe sbyte* GetTextureFile(CMaterial* material, ushort iStage) {
+	        var texture = Module1.TextureManagerGetTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer),
+		        Module1.MaterialGetTexture(material, iStage));
+	        return texture == null ? null : (sbyte*)*(int*)texture;
+        }
+
+        private unsafe System.Drawing.Color GetMaterialColor(CMaterial* material, int Offset) {
+	        SColor128Bit color;
+	        SColor32Bit color32;
+	        Module1.Color128BitConstruct(&color, (_D3DCOLORVALUE*)((nint)material + Offset));
+	        Module1.Color128BitToColor32Bit(&color, &color32);
+	        var bytes = (byte*)&color32;
+	        return System.Drawing.Color.FromArgb(bytes[3], bytes[2], bytes[1], bytes[0]);
+        }
+
+        private unsafe void changeMaterialColorToolStripMenuItem_Click(object sender, EventArgs e) {
+	        // The dialog starts from the first selected material: diffuse at +12, emissive at +60.
+	        var diffuse = GetMaterialColor(GetSelectedMaterial(0), 12);
+	        var emissive = GetMaterialColor(GetSelectedMaterial(0), 60);
+	        using var fChangeMaterialColor = new FChangeMaterialColor(diffuse, emissive);
+	        fChangeMaterialColor.ShowDialog();
+	        if (!fChangeMaterialColor.GetCollectedData(ref diffuse, ref emissive)) {
+		        return;
+	        }
+
+	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
+		        var material = (float*)GetSelectedMaterial(i);
+		        material[3] = diffuse.R / 255f;
+		        material[4] = diffuse.G / 255f;
+		        material[5] = diffuse.B / 255f;
+		        material[6] = diffuse.A / 255f;
+		        material[15] = emissive.R / 255f;
+		        material[16] = emissive.G / 255f;
+		        material[17] = emissive.B / 255f;
+		        material[18] = emissive.A / 255f;
+		        Module1.bft((CMaterial*)material);
+	        }
+
+	        Module1.bgh(this.pModelViewer);
+        }
+
+        private unsafe void changeMaterialtextureToolStripMenuItem_Click(object sender, EventArgs e) {
+	        using var openFileDialog = new OpenFileDialog();
+	        openFileDialog.Filter = FChangeMultiTexturing.TextureFilter;
+	        openFileDialog.ShowDialog();
+	        if (openFileDialog.FileName == null || openFileDialog.FileName.Length <= 2) {
+		        return;
+	        }
+
+	        var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+	        // Each material loads the texture itself, so each holds its own reference.
+	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
+		        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), ptr);
+		        Module1.MaterialSetTexture(GetSelectedMaterial(i), 0, iTexture, true);
+	        }
+
+	        Module1.coh(ptr);
+	        Module1.bgh(this.pModelViewer);
+        }
+
+        private unsafe void changemultiTexturingToolStripMenuItem_Click(object sender, EventArgs e) {
+	        var caps = Module1.Ultimate3DGetDeviceCaps((CUltimate3D*)this.pModelViewer);
+	        // MaxSimultaneousTextures of the device caps; a material has eight stages at most.
+	        var nTextureStage = Math.Min(*(uint*)((nint)caps + 152), 8u);
+	        var textureFile = new string[nTextureStage];
+	        var texCoordSet = stackalloc ushort[8];
+	        var textureOperation = stackalloc U3DMV.U3DMV_TEXTURE_OPERATION[8];
+	        var first = GetSelectedMaterial(0);
+	        for (ushort i = 0; i < nTextureStage; i++) {
+		        textureFile[i] = Module1.CharArrayToString(GetTextureFile(first, i));
+		        texCoordSet[i] = (ushort)Module1.MaterialGetTexCoordSet(first, i);
+		        textureOperation[i] = (U3DMV.U3DMV_TEXTURE_OPERATION)Module1.MaterialGetTextureOperation(first, i);
+	        }
+
+	        using var fChangeMultiTexturing = new FChangeMultiTexturing(nTextureStage, textureFile, texCoordSet, textureOperation);
+	        fChangeMultiTexturing.ShowDialog();
+	        if (!fChangeMultiTexturing.GetCollectedData(textureFile, texCoordSet, textureOperation)) {
+		        return;
+	        }
+
+	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
+		        var material = GetSelectedMaterial(i);
+		        for (uint stage = 0; stage < nTextureStage; stage++) {
+			        var ptr = Module1.StringToCharArray(textureFile[stage]);
+			        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), ptr);
+			        Module1.coh(ptr);
+			        Module1.MaterialSetTexture(material, stage, iTexture, true);
+			        Module1.MaterialSetTexCoordSet(material, stage, texCoordSet[stage]);
+			        Module1.MaterialSetTextureOperation(material, stage, (_D3DTEXTUREOP)textureOperation[stage]);
+		        }
+	        }
+
+	        Module1.bgh(this.pModelViewer);
+        }
+
+        private unsafe void applyShaderEffectfromFileToolStripMenuItem_Click(object sender, EventArgs e) {
+	        using var openFileDialog = new OpenFileDialog();
+	        openFileDialog.Filter = "Effect files (*.fx)|*.fx|All files|*.*";
+	        openFileDialog.ShowDialog();
+	        if (openFileDialog.FileName == null || openFileDialog.FileName.Length <= 2) {
+		        return;
+	        }
+
+	        var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
+		        Module1.MaterialLoadEffect(GetSelectedMaterial(i), ptr);
+	        }
+
+	        Module1.coh(ptr);
+	        Module1.bgh(this.pModelViewer);
+        }
+
+        private unsafe void selectedMaterialInformationToolStripMenuItem_Click(object sender, EventArgs e) {
+	        int nMaterial = Module1.ModelViewerGetMaterialCount(this.pModelViewer);
+	        var materialName = stackalloc sbyte*[nMaterial];
+	        var iMaterial = stackalloc int[nMaterial];
+	        var materialTexture = stackalloc sbyte*[nMaterial];
+	        for (ushort i = 0; i < nMaterial; i++) {
+		        var material = GetSelectedMaterial(i);
+		        materialName[i] = (sbyte*)*(int*)((nint)material + 180);
+		        iMaterial[i] = Module1.ModelViewerGetMaterial(this.pModelViewer, i);
+		        materialTexture[i] = GetTextureFile(material, 0);
+	        }
+
+	        using var fMaterialInfo = new FMaterialInfo(nMaterial, materialName, iMaterial, materialTexture);
+	        fMaterialInfo.ShowDialog();
+        }
+
+        private unsafe void modelInfoToolStripMenuItem_Click(object sender, EventArgs e) {
+	        var obj = Module1.ModelViewerGetSelectedObject(this.pModelViewer);
+	        MessageBox.Show("File: " + Module1.CharArrayToString(Module1.ModelViewerGetFilePath(this.pModelViewer))
+		        + "\nMeshes: " + Module1.ObjectGetMeshCount(obj)
+		        + "\nVertices: " + Module1.ObjectGetVertexCount(obj)
+		        + "\nMaterials: " + Module1.ObjectGetMaterialCount(obj)
+		        + "\nFrames: " + Module1.ObjectGetFrameCount(obj)
+		        + "\nAnimations: " + Module1.ObjectGetAnimationCount(obj)
+		        + "\nRadius: " + Module1.ObjectGetRadius(obj), "Model info");
+        }
+
+        private unsafe void SolidButton_Click(object sender, EventArgs e) {
+	        // Solid and wire frame rendering are a radio pair like the two tools; the fill mode
+	        // render state is 3 for solid and 2 for wire frame.
+	        if (!this.SolidButton.Checked) {
+		        this.SolidButton.Checked = true;
+		        this.WireFrameButton.Checked = false;
+		        Module1.GlobalSetRenderState((CGlobal*)(*(int*)((nint)this.pModelViewer + 4)), _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 3u);
+		        Module1.bgh(this.pModelViewer);
+	        }
+        }
+
+        private unsafe void WireFrameButton_Click(object sender, EventArgs e) {
+	        if (!this.WireFrameButton.Checked) {
+		        this.WireFrameButton.Checked = true;
+		        this.SolidButton.Checked = false;
+		        Module1.GlobalSetRenderState((CGlobal*)(*(int*)((nint)this.pModelViewer + 4)), _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 2u);
+		        Module1.bgh(this.pModelViewer);
+	        }
         }
 
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
