@@ -34,7 +34,10 @@ namespace ModelViewer
 		/// </summary>
 		public bool GetCollectedData(ref Color Diffuse, ref Color Emissive)
 		{
-			Diffuse = System.Drawing.Color.FromArgb((int)((100 - TransparencyTrackBar.Value) * 2.55), DiffusePanel.BackColor);
+			// The inverse of the constructor's mapping, so the same transparency shows when the
+			// dialog opens again; 0% is fully opaque.
+			int Alpha = TransparencyTrackBar.Value == 0 ? 255 : (int)((100 - TransparencyTrackBar.Value) * (double)(float)2.55);
+			Diffuse = System.Drawing.Color.FromArgb(Alpha, DiffusePanel.BackColor);
 			Emissive = EmissivePanel.BackColor;
 			return ApplyClicked;
 		}

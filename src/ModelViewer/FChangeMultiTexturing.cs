@@ -36,10 +36,12 @@ namespace ModelViewer
 			{
 				TextureOperation.Items.Add(TextureOperationEnumToString(Operation));
 			}
+			// All rows exist before any is filled, since a texture path reveals the row after it.
+			TexturingDataGridView.Rows.Add((int)nTextureStage);
 			for (int i = 0; i < nTextureStage; ++i)
 			{
-				TexturingDataGridView.Rows.Add("" + i, pTextureFile[i], null, "" + piTexCoordSet[i], TextureOperationEnumToString(pTextureOperation[i]));
 				TexturingDataGridView.Rows[i].Visible = i == 0 || pTextureFile[i - 1].Length > 2;
+				TexturingDataGridView.Rows[i].SetValues("" + i, pTextureFile[i], null, "" + piTexCoordSet[i], TextureOperationEnumToString(pTextureOperation[i]));
 			}
 			ApplyClicked = false;
 		}
