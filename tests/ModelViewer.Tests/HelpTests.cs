@@ -34,7 +34,7 @@ public unsafe class HelpTests
     {
         using var form = Viewer.Start(out var modelViewer);
         bool shown = false;
-        Viewer.Answer("Ultimate 3D Model Viewer Help", dialog =>
+        Viewer.Answer("FHelpFile", dialog =>
         {
             shown = dialog.Controls.Find("HelpBrowser", true).Length == 1;
             dialog.Close();

@@ -55,14 +55,14 @@ internal static unsafe class Viewer
         dialog.Controls.OfType<Button>().First(button => button.Text == text).PerformClick();
 
     /// <summary>
-    /// Answers the modal dialog with that title when it shows.
+    /// Answers the modal dialog with that title, or of that class, when it shows.
     /// </summary>
     public static void Answer(string title, Action<Form> answer)
     {
         var timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
         {
-            var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible && form.Text == title);
+            var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible && (form.Text == title || form.GetType().Name == title));
             if (dialog != null)
             {
                 timer.Dispose();
