@@ -133,6 +133,15 @@ internal partial class Module1
     }
 
     /// <summary>
+    /// The file of the texture on the stage; null when the stage has none.
+    /// </summary>
+    internal static unsafe sbyte* MaterialGetTextureFile(CMaterial* material, ushort iStage)
+    {
+        CTexture* texture = TextureManagerGetTexture((CTextureManager*)(*(int*)((nint)material + 8) + 220), MaterialGetTexture(material, iStage));
+        return texture == null ? null : (sbyte*)*(int*)texture;
+    }
+
+    /// <summary>
     /// A new material: white, opaque, no emission, no texture, stage 0 passing the colour through.
     /// </summary>
     internal static unsafe CMaterial* MaterialConstruct(CGlobal* global, string Name)

@@ -101,12 +101,6 @@ internal partial class Module1
         return texture;
     }
 
-    private static unsafe string TexturePath(CMaterial* material, ushort iStage)
-    {
-        CTexture* texture = TextureManagerGetTexture((CTextureManager*)(*(int*)((nint)material + 8) + 220), MaterialGetTexture(material, iStage));
-        return texture == null ? "" : CharArrayToString((sbyte*)*(int*)texture);
-    }
-
     /// <summary>
     /// XORs the bytes with the password, repeated; an empty password leaves them as they are.
     /// </summary>
@@ -178,7 +172,7 @@ internal partial class Module1
             writer.Write(*(ushort*)((nint)material + 80));
             for (ushort stage = 0; stage < 8; stage++)
             {
-                writer.Write(resource(TexturePath(material, stage)));
+                writer.Write(resource(CharArrayToString(MaterialGetTextureFile(material, stage))));
                 writer.Write((int)MaterialGetTextureOperation(material, stage));
                 writer.Write(MaterialGetTexCoordSet(material, stage));
             }

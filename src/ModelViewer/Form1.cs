@@ -863,12 +863,6 @@ namespace ModelViewer
 		        Module1.ModelViewerGetMaterial(this.pModelViewer, iSelectedMaterial));
         }
 
-        private unsafe sbyte* GetTextureFile(CMaterial* material, ushort iStage) {
-	        var texture = Module1.TextureManagerGetTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer),
-		        Module1.MaterialGetTexture(material, iStage));
-	        return texture == null ? null : (sbyte*)*(int*)texture;
-        }
-
         private unsafe System.Drawing.Color GetMaterialColor(CMaterial* material, int Offset) {
 	        SColor128Bit color;
 	        SColor32Bit color32;
@@ -932,7 +926,7 @@ namespace ModelViewer
 	        var textureOperation = stackalloc U3DMV.U3DMV_TEXTURE_OPERATION[8];
 	        var first = GetSelectedMaterial(0);
 	        for (ushort i = 0; i < nTextureStage; i++) {
-		        textureFile[i] = Module1.CharArrayToString(GetTextureFile(first, i));
+		        textureFile[i] = Module1.CharArrayToString(Module1.MaterialGetTextureFile(first, i));
 		        texCoordSet[i] = (ushort)Module1.MaterialGetTexCoordSet(first, i);
 		        textureOperation[i] = (U3DMV.U3DMV_TEXTURE_OPERATION)Module1.MaterialGetTextureOperation(first, i);
 	        }
@@ -984,7 +978,7 @@ namespace ModelViewer
 		        var material = GetSelectedMaterial(i);
 		        materialName[i] = (sbyte*)*(int*)((nint)material + 180);
 		        iMaterial[i] = Module1.ModelViewerGetMaterial(this.pModelViewer, i);
-		        materialTexture[i] = GetTextureFile(material, 0);
+		        materialTexture[i] = Module1.MaterialGetTextureFile(material, 0);
 	        }
 
 	        using var fMaterialInfo = new FMaterialInfo(nMaterial, materialName, iMaterial, materialTexture);
