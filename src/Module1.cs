@@ -123,6 +123,7 @@ internal partial class Module1
         if (file != null)
         {
             fclose(file);
+            *(int*)((nint)log + 8) = 0;
         }
     }
 
@@ -175,14 +176,14 @@ internal partial class Module1
         *(ushort*)((int)(Stage * 2u) + (nint)material + 82) = iTexture;
         ushort stageCount = *(ushort*)((nint)material + 80);
         // Clearing stage 0 switches its operation to SELECTARG2, so the untextured stage passes
-        // through its second argument.
+        // through its second argument. Clearing the highest used stage drops it from the count.
         if (iTexture == 2000)
         {
             if (Stage == 0u)
             {
                 *(int*)((nint)material + 100) = (int)_D3DTEXTUREOP.D3DTOP_SELECTARG2;
             }
-            if (2001 == stageCount)
+            if (Stage + 1u == stageCount)
             {
                 *(short*)((nint)material + 80) = (short)(stageCount - 1);
             }

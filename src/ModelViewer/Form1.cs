@@ -519,11 +519,11 @@ namespace ModelViewer
                     // in that slot.
                     if (*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)ptr3 + 56) != 0) {
                         // The frame slider is only usable when the model reports more than one
-                        // frame; with exactly one frame it stays disabled but its maximum is still
-                        // set from the count.
+                        // frame; with exactly one frame it stays disabled and its maximum, the last
+                        // frame's index, is 0.
                         this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer)) > 1u;
                         var num2 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
-                        this.trackBar1.Maximum = (int)num2;
+                        this.trackBar1.Maximum = (int)num2 - 1;
                         // Resetting Value to 0 fires ValueChanged, which shows frame 0 through
                         // U3DUpdateFrame.
                         this.trackBar1.Value = 0;
@@ -758,7 +758,7 @@ namespace ModelViewer
 
             this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer2)) > 1u;
             var num3 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
-            this.trackBar1.Maximum = (int)num3;
+            this.trackBar1.Maximum = (int)num3 - 1;
             this.trackBar1.Value = 0;
         }
 

@@ -100,6 +100,7 @@ public unsafe class FileMenuTests
         Assert.True(slider.Enabled);
         slider.Value = 1;
         Assert.Equal(1, *(ushort*)((nint)Viewer.Model(modelViewer) + Module1.ObjectCurrentFrame));
+        Assert.Equal(2, slider.Maximum);
         Viewer.Open(form, Viewer.WriteMd2(folder, 8, new[] { "stand" }, "skin.png"));
         Assert.False(slider.Enabled);
     }

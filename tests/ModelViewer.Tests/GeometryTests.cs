@@ -36,7 +36,7 @@ public unsafe class GeometryTests
         Viewer.AnswerFile(Viewer.WriteMd2(folder, 8, new[] { "run01", "run02", "run03" }, "skin.png"));
         Viewer.Click(form, "addFrameFromModelToolStripMenuItem");
         Assert.Equal(5, Module1.ObjectGetFrameCount(Viewer.Model(modelViewer)));
-        Assert.Equal(5, Viewer.Get<System.Windows.Forms.TrackBar>(form, "trackBar1").Maximum);
+        Assert.Equal(4, Viewer.Get<System.Windows.Forms.TrackBar>(form, "trackBar1").Maximum);
         Viewer.AnswerFile(Viewer.WriteMd2(folder, 4, new[] { "run01" }, "skin.png"));
         Viewer.Click(form, "addFrameFromModelToolStripMenuItem");
         Assert.Equal(5, Module1.ObjectGetFrameCount(Viewer.Model(modelViewer)));

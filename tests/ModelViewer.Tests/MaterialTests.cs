@@ -134,6 +134,14 @@ public unsafe class MaterialTests
         });
         Viewer.Click(form, "changemultiTexturingToolStripMenuItem");
         Assert.Equal(new object[] { "1", texture, null, "2", "Addition" }, shown);
+        Viewer.Answer("Change multi texturing", dialog =>
+        {
+            ((DataGridView)dialog.Controls["TexturingDataGridView"]).Rows[1].Cells[1].Value = null;
+            Viewer.ClickButton(dialog, "Apply");
+        });
+        Viewer.Click(form, "changemultiTexturingToolStripMenuItem");
+        Assert.Equal(2000, Module1.MaterialGetTexture(Viewer.Material(modelViewer, 0), 1));
+        Assert.Equal(1, *(ushort*)((nint)Viewer.Material(modelViewer, 0) + 80));
     }
 
     [Fact]
