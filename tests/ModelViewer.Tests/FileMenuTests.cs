@@ -39,8 +39,7 @@ public unsafe class FileMenuTests
         Assert.Equal(Math.Sqrt(3), Module1.ObjectGetRadius(obj), 4);
         Assert.Equal(2, Module1.ObjectGetMaterialCount(obj));
         Assert.Equal("blue.png", Module1.CharArrayToString((sbyte*)*(int*)((nint)Viewer.Material(modelViewer, 1) + 180)));
-        var texture = Module1.TextureManagerGetTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)modelViewer), Module1.MaterialGetTexture(Viewer.Material(modelViewer, 1), 0));
-        Assert.Equal(Path.Combine(folder, "blue.png"), Module1.CharArrayToString((sbyte*)*(int*)texture));
+        Assert.Equal(Path.Combine(folder, "blue.png"), Module1.CharArrayToString(Module1.MaterialGetTextureFile(Viewer.Material(modelViewer, 1), 0)));
         Assert.Equal(model, Module1.CharArrayToString(Module1.ModelViewerGetFilePath(modelViewer)));
         foreach (string item in ModelMenus)
         {
@@ -136,8 +135,7 @@ public unsafe class FileMenuTests
         Assert.Equal(8u, Module1.ObjectGetVertexCount(Viewer.Model(reopened)));
         Assert.Equal(2, Module1.ObjectGetMaterialCount(Viewer.Model(reopened)));
         Assert.Equal(0.25f, *(float*)((nint)Viewer.Material(reopened, 1) + 16));
-        var texture = Module1.TextureManagerGetTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)reopened), Module1.MaterialGetTexture(Viewer.Material(reopened, 1), 0));
-        Assert.Equal(Path.Combine(exported, "blue.png"), Module1.CharArrayToString((sbyte*)*(int*)texture));
+        Assert.Equal(Path.Combine(exported, "blue.png"), Module1.CharArrayToString(Module1.MaterialGetTextureFile(Viewer.Material(reopened, 1), 0)));
         Viewer.Open(again, output, "secreT");
         Assert.Equal(0, *(int*)((nint)reopened + 56));
     }

@@ -94,7 +94,7 @@ public unsafe class MaterialTests
         Viewer.AnswerFile(second);
         Viewer.Click(form, "changeMaterialtextureToolStripMenuItem");
         Assert.True(Module1.TextureManagerGetTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)modelViewer), firstId) == null);
-        Assert.Equal(second, Module1.CharArrayToString((sbyte*)*(int*)Texture(modelViewer, 1, 0)));
+        Assert.Equal(second, Module1.CharArrayToString(Module1.MaterialGetTextureFile(Viewer.Material(modelViewer, 1), 0)));
         Assert.Equal(2000, Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)modelViewer), Module1.StringToCharArray(first + ".missing")));
     }
 
@@ -120,12 +120,12 @@ public unsafe class MaterialTests
         for (ushort i = 0; i < 2; i++)
         {
             var material = Viewer.Material(modelViewer, i);
-            Assert.Equal(texture, Module1.CharArrayToString((sbyte*)*(int*)Texture(modelViewer, i, 1)));
+            Assert.Equal(texture, Module1.CharArrayToString(Module1.MaterialGetTextureFile(material, 1)));
             Assert.Equal(2u, Module1.MaterialGetTexCoordSet(material, 1));
             Assert.Equal((_D3DTEXTUREOP)U3DMV_TEXTURE_OPERATION.U3DMV_TEXTURE_OPERATION_ADDITION, Module1.MaterialGetTextureOperation(material, 1));
             Assert.Equal(2, *(ushort*)((nint)material + 80));
         }
-        Assert.Equal(Path.Combine(folder, "red.png"), Module1.CharArrayToString((sbyte*)*(int*)Texture(modelViewer, 1, 0)));
+        Assert.Equal(Path.Combine(folder, "red.png"), Module1.CharArrayToString(Module1.MaterialGetTextureFile(Viewer.Material(modelViewer, 1), 0)));
         object[] shown = null;
         Viewer.Answer("Change multi texturing", dialog =>
         {
