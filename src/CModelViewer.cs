@@ -20,14 +20,14 @@ internal partial class Module1
     /// Replaces the model in the selected slot by the one in the file. When it does not load, the
     /// slot stays empty. The selection of the old model is dropped either way.
     /// </summary>
-    internal static unsafe void bgi(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password)
+    internal static unsafe void ModelViewerLoadModel(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password)
     {
         int* slot = (int*)((nint)modelViewer + 56 + Math.Min((int)*(ushort*)((nint)modelViewer + 65274), 14999) * 4);
         CObject* obj = (CObject*)*slot;
         SafeDeleteObject(&obj);
         *slot = 0;
         *(short*)((nint)modelViewer + 65444) = 0;
-        obj = (CObject*)coi(380);
+        obj = (CObject*)new_array(380);
         ObjectLoad(obj, (CGlobal*)*(int*)((nint)modelViewer + 4), FileName, Password);
         if (!ObjectIsLoaded(obj))
         {
@@ -44,7 +44,7 @@ internal partial class Module1
     /// travel, positioning moves the look-at point across the view, and moving sets the distance
     /// from the distance at the press and the vertical travel since then.
     /// </summary>
-    internal static unsafe void bgm(CModelViewer* modelViewer)
+    internal static unsafe void ModelViewerUpdateCamera(CModelViewer* modelViewer)
     {
         int* cursor = stackalloc int[2];
         int* last = (int*)((nint)modelViewer + 65316);
@@ -80,7 +80,7 @@ internal partial class Module1
     /// Select false clears the material selection; true adds the material under the cursor when it
     /// is not selected yet and there is room.
     /// </summary>
-    internal static unsafe void bgn(CModelViewer* modelViewer, [MarshalAs(UnmanagedType.U1)]
+    internal static unsafe void ModelViewerSelectMaterial(CModelViewer* modelViewer, [MarshalAs(UnmanagedType.U1)]
     bool Select)
     {
         ushort* count = (ushort*)((nint)modelViewer + 65444);

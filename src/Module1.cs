@@ -10,7 +10,7 @@ internal partial class Module1
     {
         DestroyWindow((HWND__*)(*(int*)((nint)modelViewer + 65268)));
         *(int*)((nint)modelViewer + 65268) = 0;
-        cgk((CUltimate3D*)modelViewer);
+        Ultimate3DRelease((CUltimate3D*)modelViewer);
         *(sbyte*)((nint)modelViewer + 65272) = 1;
     }
 
@@ -34,7 +34,7 @@ internal partial class Module1
         sbyte* array = *rpArray;
         if (array != null)
         {
-            coh(array);
+            delete_array(array);
             *rpArray = null;
         }
     }
@@ -164,7 +164,7 @@ internal partial class Module1
         // before it is overwritten.
         if (iTexture != *(ushort*)((int)(Stage * 2u) + (nint)material + 82))
         {
-            cdd((CTextureManager*)(*(int*)((nint)material + 8) + 220), *(ushort*)((int)(Stage * 2u) + (nint)material + 164));
+            TextureManagerReleaseTexture((CTextureManager*)(*(int*)((nint)material + 8) + 220), *(ushort*)((int)(Stage * 2u) + (nint)material + 164));
             *(short*)((int)(Stage * 2u) + (nint)material + 164) = 2000;
         }
         // The new id is stored in the +164 slot only when Release is set. Otherwise the material
@@ -211,7 +211,7 @@ internal partial class Module1
             *(short*)((nint)material + 80) = (short)newStageCount;
         }
         // Called only after all stage fields and the count are final.
-        bft(material);
+        MaterialUpdate(material);
     }
 
     internal static unsafe void MaterialSetTextureOperation(CMaterial* material, uint Stage, _D3DTEXTUREOP TextureOperation)
@@ -359,7 +359,7 @@ internal partial class Module1
     {
         int index;
         int length = StringIn.Length;
-        sbyte* result = (sbyte*)coi((uint)(length + 1));
+        sbyte* result = (sbyte*)new_array((uint)(length + 1));
         index = 0;
         if (0 < length)
         {
@@ -410,7 +410,7 @@ internal partial class Module1
         sbyte* array = *rpArray;
         if (array != null)
         {
-            coh(array);
+            delete_array(array);
             *rpArray = null;
         }
     }
@@ -420,7 +420,7 @@ internal partial class Module1
         uint* array = *rpArray;
         if (array != null)
         {
-            coh(array);
+            delete_array(array);
             *rpArray = null;
         }
     }
@@ -430,7 +430,7 @@ internal partial class Module1
         int* array = *rpArray;
         if (array != null)
         {
-            coh(array);
+            delete_array(array);
             *rpArray = null;
         }
     }
@@ -440,7 +440,7 @@ internal partial class Module1
         sbyte** array = *rpArray;
         if (array != null)
         {
-            coh(array);
+            delete_array(array);
             *rpArray = null;
         }
     }
@@ -459,13 +459,13 @@ internal partial class Module1
         {
             DestroyWindow((HWND__*)(*(int*)((nint)modelViewer + 65268)));
             *(int*)((nint)modelViewer + 65268) = 0;
-            cgk((CUltimate3D*)modelViewer);
+            Ultimate3DRelease((CUltimate3D*)modelViewer);
             *(sbyte*)((nint)modelViewer + 65272) = 1;
         }
         sbyte* filePath = (sbyte*)(*(int*)((nint)modelViewer + 65276));
         if (filePath != null)
         {
-            coh(filePath);
+            delete_array(filePath);
             *(int*)((nint)modelViewer + 65276) = 0;
         }
     }
@@ -572,21 +572,21 @@ internal partial class Module1
         CObject* first = (CObject*)(*(int*)((nint)background + 12));
         if (first != null)
         {
-            btr(first);
+            ObjectDestructor(first);
             delete((void*)first);
             *(int*)((nint)background + 12) = 0;
         }
         CObject* second = (CObject*)(*(int*)((nint)background + 16));
         if (second != null)
         {
-            btr(second);
+            ObjectDestructor(second);
             delete((void*)second);
             *(int*)((nint)background + 16) = 0;
         }
         CObject* third = (CObject*)(*(int*)((nint)background + 20));
         if (third != null)
         {
-            btr(third);
+            ObjectDestructor(third);
             delete((void*)third);
             *(int*)((nint)background + 20) = 0;
         }
@@ -597,19 +597,19 @@ internal partial class Module1
         CObject* obj = *rpPointer;
         if (obj != null)
         {
-            btr(obj);
+            ObjectDestructor(obj);
             delete((void*)obj);
             *rpPointer = null;
         }
     }
 
     /// <summary>
-    /// The object is always processed by btr. Its memory is deleted only when bit 0 of flags is
-    /// set, and the pointer is returned either way.
+    /// The object is always processed by ObjectDestructor. Its memory is deleted only when bit 0
+    /// of flags is set, and the pointer is returned either way.
     /// </summary>
     internal static unsafe void* ObjectDeletingDestructor(CObject* obj, uint flags)
     {
-        btr(obj);
+        ObjectDestructor(obj);
         if ((flags & 1u) != 0u)
         {
             delete((void*)obj);
@@ -856,14 +856,14 @@ internal partial class Module1
         }
         *(float*)((nint)quaternion + 8) = (float)((float)System.Math.Sqrt((double)zSquare) * 0.5 * (1d - (float)zNegative * 2d));
         // Called after all four components are written, so it sees the finished quaternion.
-        bjm(quaternion);
+        QuaternionNormalize(quaternion);
         return quaternion;
     }
 
     /// <summary>
     /// Divides the quaternion by its length; a quaternion of length 0 stays as it is.
     /// </summary>
-    internal static unsafe void bjm(CQuaternion* quaternion)
+    internal static unsafe void QuaternionNormalize(CQuaternion* quaternion)
     {
         float* components = (float*)quaternion;
         double length = Math.Sqrt((double)components[0] * components[0] + (double)components[1] * components[1]

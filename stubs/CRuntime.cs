@@ -1,6 +1,7 @@
-// Stand-in for the C runtime the native side was linked with: operator new[] (coi), free (coh),
-// delete and fclose. The native side keeps pointers in 4-byte ints, so every block comes from one
-// region mapped once below 2 GiB; freed blocks are kept by size and handed out again.
+// Stand-in for the C runtime the native side was linked with: operator new[] (new_array),
+// operator delete[] (delete_array), delete and fclose. The native side keeps pointers in 4-byte
+// ints, so every block comes from one region mapped once below 2 GiB; freed blocks are kept by size
+// and handed out again.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -18,7 +19,7 @@ internal partial class Module1
     /// <summary>
     /// Hands out a zeroed block of at least size bytes, rounded up to 16.
     /// </summary>
-    internal static unsafe void* coi(uint size)
+    internal static unsafe void* new_array(uint size)
     {
         lock (nativeBlockSizes)
         {
@@ -56,7 +57,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void coh(void* block)
+    internal static unsafe void delete_array(void* block)
     {
         lock (nativeBlockSizes)
         {
@@ -74,7 +75,7 @@ internal partial class Module1
 
     internal static unsafe void delete(void* block)
     {
-        coh(block);
+        delete_array(block);
     }
 
     /// <summary>

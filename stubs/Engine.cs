@@ -23,18 +23,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Ultimate3DInitialize(CUltimate3D* ultimate3D, int Width, int Height)
     {
-        CGlobal* global = (CGlobal*)coi(42960);
+        CGlobal* global = (CGlobal*)new_array(42960);
         // MaxSimultaneousTextures of the caps at +4.
         *(int*)((nint)global + 4 + 152) = 8;
         GlobalSetRenderState(global, _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 3);
         *(int*)((nint)ultimate3D + 4) = (int)global;
-        bgl((CModelViewer*)ultimate3D, Width, Height);
+        ModelViewerResize((CModelViewer*)ultimate3D, Width, Height);
     }
 
     /// <summary>
     /// Releases the engine: every object in the table, every texture and the global block.
     /// </summary>
-    internal static unsafe void cgk(CUltimate3D* ultimate3D)
+    internal static unsafe void Ultimate3DRelease(CUltimate3D* ultimate3D)
     {
         nint global = *(int*)((nint)ultimate3D + 4);
         if (global == 0)
@@ -54,17 +54,17 @@ internal partial class Module1
             if (texture != null)
             {
                 *(int*)((nint)texture + 4) = 1;
-                cdd(textureManager, i);
+                TextureManagerReleaseTexture(textureManager, i);
             }
         }
-        coh((void*)global);
+        delete_array((void*)global);
         *(int*)((nint)ultimate3D + 4) = 0;
     }
 
     /// <summary>
     /// The object's destructor: its materials with the textures they hold, and its arrays.
     /// </summary>
-    internal static unsafe void btr(CObject* obj)
+    internal static unsafe void ObjectDestructor(CObject* obj)
     {
         for (ushort i = 0; i < ObjectGetMaterialCount(obj); i++)
         {
@@ -72,13 +72,13 @@ internal partial class Module1
             CTextureManager* textureManager = (CTextureManager*)(*(int*)((nint)material + 8) + 220);
             for (int stage = 0; stage < 8; stage++)
             {
-                cdd(textureManager, *(ushort*)((nint)material + 164 + stage * 2));
+                TextureManagerReleaseTexture(textureManager, *(ushort*)((nint)material + 164 + stage * 2));
             }
-            coh((void*)*(int*)((nint)material + 180));
-            coh((void*)*(int*)((nint)material + 184));
-            coh(material);
+            delete_array((void*)*(int*)((nint)material + 180));
+            delete_array((void*)*(int*)((nint)material + 184));
+            delete_array(material);
         }
-        coh((void*)*(int*)((nint)obj + 120));
+        delete_array((void*)*(int*)((nint)obj + 120));
         *(int*)((nint)obj + 120) = 0;
         *(short*)((nint)obj + 116) = 0;
     }
@@ -86,13 +86,13 @@ internal partial class Module1
     /// <summary>
     /// Drops one reference to the texture; the last one frees it and empties its slot.
     /// </summary>
-    internal static unsafe void cdd(CTextureManager* textureManager, ushort iTexture)
+    internal static unsafe void TextureManagerReleaseTexture(CTextureManager* textureManager, ushort iTexture)
     {
         CTexture* texture = TextureManagerGetTexture(textureManager, iTexture);
         if (texture != null && --*(int*)((nint)texture + 4) == 0)
         {
-            coh((void*)*(int*)texture);
-            coh(texture);
+            delete_array((void*)*(int*)texture);
+            delete_array(texture);
             *(int*)((nint)textureManager + 8 + iTexture * 4) = 0;
         }
     }
@@ -124,7 +124,7 @@ internal partial class Module1
         }
         if (free < 2000)
         {
-            CTexture* texture = (CTexture*)coi(8);
+            CTexture* texture = (CTexture*)new_array(8);
             *(int*)texture = (int)StringToCharArray(path);
             *(int*)((nint)texture + 4) = 1;
             *(int*)((nint)textureManager + 8 + free * 4) = (int)texture;
@@ -146,7 +146,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CMaterial* MaterialConstruct(CGlobal* global, string Name)
     {
-        CMaterial* material = (CMaterial*)coi(188);
+        CMaterial* material = (CMaterial*)new_array(188);
         *(int*)((nint)material + 8) = (int)global;
         for (int i = 0; i < 4; i++)
         {
@@ -170,7 +170,7 @@ internal partial class Module1
         string path = CharArrayToString(FileName);
         if (File.Exists(path))
         {
-            coh((void*)*(int*)((nint)material + 184));
+            delete_array((void*)*(int*)((nint)material + 184));
             *(int*)((nint)material + 184) = (int)StringToCharArray(path);
         }
     }
@@ -178,7 +178,7 @@ internal partial class Module1
     /// <summary>
     /// Sends the material's state to the device; there is none here.
     /// </summary>
-    internal static unsafe void bft(CMaterial* material)
+    internal static unsafe void MaterialUpdate(CMaterial* material)
     {
     }
 
@@ -190,11 +190,11 @@ internal partial class Module1
     /// <summary>
     /// Renders the scene; with no device nothing is drawn.
     /// </summary>
-    internal static unsafe void bgh(CModelViewer* modelViewer)
+    internal static unsafe void ModelViewerRender(CModelViewer* modelViewer)
     {
     }
 
-    internal static unsafe void bgl(CModelViewer* modelViewer, int Width, int Height)
+    internal static unsafe void ModelViewerResize(CModelViewer* modelViewer, int Width, int Height)
     {
         *(int*)((nint)modelViewer + 8) = Width;
         *(int*)((nint)modelViewer + 12) = Height;
@@ -236,7 +236,7 @@ internal partial class Module1
     /// <summary>
     /// Shows a frame, kept within the frame count. The blend arguments are not used here.
     /// </summary>
-    internal static unsafe void bfu(int Object, int Frame, float Blend, float BlendSpeed)
+    internal static unsafe void ObjectSetFrame(int Object, int Frame, float Blend, float BlendSpeed)
     {
         CObject* obj = (CObject*)Object;
         *(ushort*)((nint)obj + ObjectCurrentFrame) = (ushort)Math.Max(0, Math.Min(Frame, ObjectGetFrameCount(obj) - 1));
@@ -245,14 +245,14 @@ internal partial class Module1
     /// <summary>
     /// Appends the frames of another model file with the same vertex count.
     /// </summary>
-    internal static unsafe void bty(int Object, sbyte* FileName, sbyte* Password)
+    internal static unsafe void ObjectAddFrameFromModel(int Object, sbyte* FileName, sbyte* Password)
     {
         CObject* obj = (CObject*)Object;
         if (obj == null)
         {
             return;
         }
-        CObject* other = (CObject*)coi(380);
+        CObject* other = (CObject*)new_array(380);
         ObjectLoad(other, (CGlobal*)*(int*)((nint)obj + ObjectGlobal), FileName, Password);
         if (ObjectIsLoaded(other) && ObjectGetVertexCount(other) == ObjectGetVertexCount(obj))
         {
@@ -272,9 +272,9 @@ internal partial class Module1
         }
     }
 
-    internal static void bub(int Object) => ObjectRecordRequest(Object, RequestVertexTweening);
+    internal static void ObjectEnableVertexTweening(int Object) => ObjectRecordRequest(Object, RequestVertexTweening);
 
-    internal static void bud(int Object) => ObjectRecordRequest(Object, RequestTangentSpace);
+    internal static void ObjectAddInverseTangentSpaceMatrices(int Object) => ObjectRecordRequest(Object, RequestTangentSpace);
 
     internal static void ObjectRecalculateNormals(int Object) => ObjectRecordRequest(Object, RequestNormals);
 
@@ -287,7 +287,7 @@ internal partial class Module1
     /// <summary>
     /// Adds a level of detail used from CameraDistance on, while the list has room.
     /// </summary>
-    internal static unsafe void bus(int Object, float CameraDistance, int LoD)
+    internal static unsafe void ObjectAddLevelOfDetail(int Object, float CameraDistance, int LoD)
     {
         ushort* count = (ushort*)((nint)Object + ObjectLoDCount);
         if (Object != 0 && *count < ObjectMaxLoD)

@@ -38,7 +38,7 @@ internal partial class Module1
     private static unsafe void ObjectSetMaterials(CObject* obj, int Count)
     {
         *(short*)((nint)obj + 116) = (short)Count;
-        *(int*)((nint)obj + 120) = (int)coi((uint)(Count * 4));
+        *(int*)((nint)obj + 120) = (int)new_array((uint)(Count * 4));
     }
 
     private static unsafe bool ReadMd2(CObject* obj, CGlobal* global, string path, byte[] data)
@@ -97,7 +97,7 @@ internal partial class Module1
     {
         sbyte* file = StringToCharArray(path);
         ushort texture = TextureManagerLoadTexture((CTextureManager*)((nint)global + 220), file);
-        coh(file);
+        delete_array(file);
         return texture;
     }
 
@@ -127,7 +127,7 @@ internal partial class Module1
     /// plain body, then the body XOR-ed with the password. With ExportResources each texture and
     /// effect file is copied beside the output and named without its folder.
     /// </summary>
-    internal static unsafe void bgj(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe void ModelViewerSaveModel(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     bool ExportResources)
     {
         CObject* obj = ModelViewerGetSelectedObject(modelViewer);
@@ -237,7 +237,7 @@ internal partial class Module1
             {
                 sbyte* file = StringToCharArray(Path.Combine(folder, effect));
                 MaterialLoadEffect(material, file);
-                coh(file);
+                delete_array(file);
             }
         }
         return true;

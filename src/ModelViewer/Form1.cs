@@ -481,7 +481,7 @@ namespace ModelViewer
 	        // down, so later code sees no live window.
 	        Module1.DestroyWindow((HWND__*)(*(int*)((nint)pModelViewer + 65268)));
 	        *(int*)((nint)pModelViewer + 65268) = 0;
-	        Module1.cgk((CUltimate3D*)pModelViewer);
+	        Module1.Ultimate3DRelease((CUltimate3D*)pModelViewer);
 	        *((byte*)pModelViewer + 65272) = 1;
         }
 
@@ -498,16 +498,16 @@ namespace ModelViewer
                     // A freshly opened model starts with resource export off until Save As sets it
                     // again.
                     ExportResources = false;
-                    Module1.bgi(this.pModelViewer, ptr, ptr2);
-                    // The strings from StringToCharArray are released with coh after the native call, in both
-                    // this method and the save paths; each pointer is checked for null before
-                    // release.
+                    Module1.ModelViewerLoadModel(this.pModelViewer, ptr, ptr2);
+                    // The strings from StringToCharArray are released with delete_array after the
+                    // native call, in both this method and the save paths; each pointer is checked
+                    // for null before release.
                     if (ptr != null) {
-                        Module1.coh(ptr);
+                        Module1.delete_array(ptr);
                     }
 
                     if (ptr2 != null) {
-                        Module1.coh(ptr2);
+                        Module1.delete_array(ptr2);
                     }
 
                     var pModelViewer = this.pModelViewer;
@@ -533,7 +533,7 @@ namespace ModelViewer
                         this.trackBar1.Value = 0;
                     }
 
-                    Module1.bgh(this.pModelViewer);
+                    Module1.ModelViewerRender(this.pModelViewer);
                     // A newly opened model has no output file or password yet, so Save is disabled
                     // until Save As supplies them; any material selection from the previous model
                     // is dropped too.
@@ -551,8 +551,8 @@ namespace ModelViewer
         }
 
         private unsafe void U3DResize(object sender, EventArgs e) {
-	        Module1.bgl(this.pModelViewer, this.Ultimate3DArea.Width, this.Ultimate3DArea.Height);
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerResize(this.pModelViewer, this.Ultimate3DArea.Width, this.Ultimate3DArea.Height);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void U3DMouseDown(object sender, MouseEventArgs e) {
@@ -579,13 +579,13 @@ namespace ModelViewer
 		        if (e.Button == MouseButtons.Left) {
 			        // In selection mode the left button selects and the right button clears the
 			        // selection, followed by a redraw.
-			        Module1.bgn(this.pModelViewer, Convert.ToBoolean(1));
-			        Module1.bgh(this.pModelViewer);
+			        Module1.ModelViewerSelectMaterial(this.pModelViewer, Convert.ToBoolean(1));
+			        Module1.ModelViewerRender(this.pModelViewer);
 		        }
 
 		        if (e.Button == MouseButtons.Right) {
-			        Module1.bgn(this.pModelViewer, Convert.ToBoolean(0));
-			        Module1.bgh(this.pModelViewer);
+			        Module1.ModelViewerSelectMaterial(this.pModelViewer, Convert.ToBoolean(0));
+			        Module1.ModelViewerRender(this.pModelViewer);
 		        }
 
 		        // Material menus are enabled only while the value at 65444 is non-zero after the
@@ -621,17 +621,17 @@ namespace ModelViewer
         private unsafe void U3DMouseMove(object sender, MouseEventArgs e) {
 	        // Every mouse move is forwarded; the native side decides from the drag flags whether
 	        // anything changes.
-	        Module1.bgm(this.pModelViewer);
+	        Module1.ModelViewerUpdateCamera(this.pModelViewer);
         }
 
         private unsafe void Render(object sender, PaintEventArgs e) {
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void RenderOnKey(object sender, KeyEventArgs e) {
 	        // Pressing R forces a redraw.
 	        if (e.KeyCode == Keys.R) {
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
@@ -648,13 +648,13 @@ namespace ModelViewer
 		        this.ExportResources = fSaveEncrypted.ExportResources;
 		        var ptr = Module1.StringToCharArray(this.OutputFile);
 		        var ptr2 = Module1.StringToCharArray(this.Password);
-		        Module1.bgj(this.pModelViewer, ptr, ptr2, this.ExportResources);
+		        Module1.ModelViewerSaveModel(this.pModelViewer, ptr, ptr2, this.ExportResources);
 		        if (ptr != null) {
-			        Module1.coh(ptr);
+			        Module1.delete_array(ptr);
 		        }
 
 		        if (ptr2 != null) {
-			        Module1.coh(ptr2);
+			        Module1.delete_array(ptr2);
 		        }
 
 		        // After a successful Save As, plain Save can reuse the stored file and password.
@@ -671,8 +671,8 @@ namespace ModelViewer
 		        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
 		        // Only runs when a model is loaded; the same clamped slot lookup as in OpenModel
 		        // guards every per-model action below.
-		        Module1.bud(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56));
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ObjectAddInverseTangentSpaceMatrices(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56));
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
@@ -685,14 +685,14 @@ namespace ModelViewer
 		        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
 		        // The slider value is passed as the frame number; the two zero arguments are
 		        // passed unchanged.
-		        Module1.bfu(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56),
+		        Module1.ObjectSetFrame(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56),
 			        this.trackBar1.Value, 0f, 0f);
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
         private unsafe void Form1_Move(object sender, EventArgs e) {
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void addLevelOfDetailLoDToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -708,7 +708,7 @@ namespace ModelViewer
 				        var chosenLoD = addLod.ChosenLoD;
 				        var pModelViewer2 = this.pModelViewer;
 				        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
-				        Module1.bus(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56), cameraDistance,
+				        Module1.ObjectAddLevelOfDetail(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56), cameraDistance,
 					        chosenLoD);
 			        }
 		        }
@@ -739,13 +739,13 @@ namespace ModelViewer
             var ptr2 = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
             var pModelViewer = this.pModelViewer;
             var num = *(ushort*)((nint)pModelViewer + 65274);
-            Module1.bty(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56), ptr, ptr2);
+            Module1.ObjectAddFrameFromModel(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56), ptr, ptr2);
             if (ptr2 != null) {
-                Module1.coh(ptr2);
+                Module1.delete_array(ptr2);
             }
 
             if (ptr != null) {
-                Module1.coh(ptr);
+                Module1.delete_array(ptr);
             }
 
             var pModelViewer2 = this.pModelViewer;
@@ -785,14 +785,14 @@ namespace ModelViewer
 	        var num = *(ushort*)((nint)pModelViewer + 65274);
 	        // Unlike the other geometry actions, this one does not check that a model is loaded
 	        // before calling into the native side.
-	        Module1.bub(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56));
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ObjectEnableVertexTweening(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56));
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void helpToolStripMenuItem1_Click(object sender, EventArgs e) {
             using var fHelpFile = new FHelpFile();
 	        fHelpFile.ShowDialog();
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void LoadForm(object sender, EventArgs e) {
@@ -814,9 +814,9 @@ namespace ModelViewer
         private unsafe void SaveFile(object sender, EventArgs e) {
 	        var ptr = Module1.StringToCharArray(this.OutputFile);
 	        var ptr2 = Module1.StringToCharArray(this.Password);
-	        Module1.bgj(this.pModelViewer, ptr, ptr2, this.ExportResources);
-	        Module1.coh(ptr);
-	        Module1.coh(ptr2);
+	        Module1.ModelViewerSaveModel(this.pModelViewer, ptr, ptr2, this.ExportResources);
+	        Module1.delete_array(ptr);
+	        Module1.delete_array(ptr2);
         }
 
         private unsafe void saveScreenshotToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -825,9 +825,9 @@ namespace ModelViewer
 	        saveFileDialog.ShowDialog();
 	        if (saveFileDialog.FileName != null && saveFileDialog.FileName.Length > 2) {
 		        var ptr = Module1.StringToCharArray(saveFileDialog.FileName);
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 		        Module1.Ultimate3DSaveScreenshot((CUltimate3D*)this.pModelViewer, ptr);
-		        Module1.coh(ptr);
+		        Module1.delete_array(ptr);
 	        }
         }
 
@@ -838,7 +838,7 @@ namespace ModelViewer
 	        var obj = (int)Module1.ModelViewerGetSelectedObject(this.pModelViewer);
 	        if (obj != 0) {
 		        Edit(obj);
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
@@ -892,10 +892,10 @@ namespace ModelViewer
 		        material[16] = emissive.G / 255f;
 		        material[17] = emissive.B / 255f;
 		        material[18] = emissive.A / 255f;
-		        Module1.bft((CMaterial*)material);
+		        Module1.MaterialUpdate((CMaterial*)material);
 	        }
 
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void changeMaterialtextureToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -913,8 +913,8 @@ namespace ModelViewer
 		        Module1.MaterialSetTexture(GetSelectedMaterial(i), 0, iTexture, true);
 	        }
 
-	        Module1.coh(ptr);
-	        Module1.bgh(this.pModelViewer);
+	        Module1.delete_array(ptr);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void changemultiTexturingToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -942,14 +942,14 @@ namespace ModelViewer
 		        for (uint stage = 0; stage < nTextureStage; stage++) {
 			        var ptr = Module1.StringToCharArray(textureFile[stage]);
 			        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), ptr);
-			        Module1.coh(ptr);
+			        Module1.delete_array(ptr);
 			        Module1.MaterialSetTexture(material, stage, iTexture, true);
 			        Module1.MaterialSetTexCoordSet(material, stage, texCoordSet[stage]);
 			        Module1.MaterialSetTextureOperation(material, stage, (_D3DTEXTUREOP)textureOperation[stage]);
 		        }
 	        }
 
-	        Module1.bgh(this.pModelViewer);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void applyShaderEffectfromFileToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -965,8 +965,8 @@ namespace ModelViewer
 		        Module1.MaterialLoadEffect(GetSelectedMaterial(i), ptr);
 	        }
 
-	        Module1.coh(ptr);
-	        Module1.bgh(this.pModelViewer);
+	        Module1.delete_array(ptr);
+	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
         private unsafe void selectedMaterialInformationToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -1003,7 +1003,7 @@ namespace ModelViewer
 		        this.SolidButton.Checked = true;
 		        this.WireFrameButton.Checked = false;
 		        Module1.GlobalSetRenderState((CGlobal*)(*(int*)((nint)this.pModelViewer + 4)), _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 3u);
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
@@ -1012,7 +1012,7 @@ namespace ModelViewer
 		        this.WireFrameButton.Checked = true;
 		        this.SolidButton.Checked = false;
 		        Module1.GlobalSetRenderState((CGlobal*)(*(int*)((nint)this.pModelViewer + 4)), _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 2u);
-		        Module1.bgh(this.pModelViewer);
+		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 

@@ -77,7 +77,7 @@ public unsafe class FileMenuTests
         if (choice == "missing")
         {
             // The file dialog refuses a missing file, so the loader gets it as OpenModel passes it.
-            Module1.bgi(modelViewer, Module1.StringToCharArray(chosen), Module1.StringToCharArray(""));
+            Module1.ModelViewerLoadModel(modelViewer, Module1.StringToCharArray(chosen), Module1.StringToCharArray(""));
         }
         else
         {

@@ -17,7 +17,7 @@ internal static unsafe class Viewer
 {
     public static Form1 Start(out CModelViewer* modelViewer)
     {
-        modelViewer = Module1.ModelViewerConstruct((CModelViewer*)Module1.coi(65448));
+        modelViewer = Module1.ModelViewerConstruct((CModelViewer*)Module1.new_array(65448));
         var form = new Form1(modelViewer);
         form.Show();
         Application.DoEvents();
@@ -141,9 +141,9 @@ internal static unsafe class Viewer
         using (var form = StartWith(model, out var modelViewer))
         {
             sbyte* file = Module1.StringToCharArray(output), secret = Module1.StringToCharArray(password);
-            Module1.bgj(modelViewer, file, secret, false);
-            Module1.coh(file);
-            Module1.coh(secret);
+            Module1.ModelViewerSaveModel(modelViewer, file, secret, false);
+            Module1.delete_array(file);
+            Module1.delete_array(secret);
         }
     }
 
