@@ -101,20 +101,20 @@ namespace ModelViewer
 
 	    public unsafe Form1(CModelViewer* pModelViewer)
 	    {
-		    // If InitializeComponent throws, the flag stays false and the partly built form is
+		    // If InitializeComponent throws, initialized stays false and the partly built form is
 		    // disposed instead of leaking its controls.
-		    var flag = false;
+		    var initialized = false;
 		    try
 		    {
 			    // Set first: under Mono the form's auto-scaling resizes the 3D area inside
 			    // InitializeComponent, and U3DResize hands the viewer on.
 			    this.pModelViewer = pModelViewer;
 			    this.InitializeComponent();
-			    flag = true;
+			    initialized = true;
 		    }
 		    finally
 		    {
-			    if (!flag)
+			    if (!initialized)
 			    {
 				    base.Dispose(true);
 			    }
@@ -135,9 +135,8 @@ namespace ModelViewer
         }
 
         private void DisposeComponents() {
-	        var container = this.components;
-	        if (container != null) {
-		        ((IDisposable)container).Dispose();
+	        if (this.components != null) {
+		        this.components.Dispose();
 	        }
         }
 
@@ -493,37 +492,31 @@ namespace ModelViewer
                 // A cancelled dialog leaves FileName empty; the length check skips names of two
                 // characters or fewer, so only a plausible path reaches the native loader.
                 if (openFileDialog.FileName != null && openFileDialog.FileName.Length > 2) {
-                    var ptr = Module1.StringToCharArray(openFileDialog.FileName);
-                    var ptr2 = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
+                    var fileName = Module1.StringToCharArray(openFileDialog.FileName);
+                    var password = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
                     // A freshly opened model starts with resource export off until Save As sets it
                     // again.
                     ExportResources = false;
-                    Module1.ModelViewerLoadModel(this.pModelViewer, ptr, ptr2);
+                    Module1.ModelViewerLoadModel(this.pModelViewer, fileName, password);
                     // The strings from StringToCharArray are released with delete_array after the
                     // native call, in both this method and the save paths; each pointer is checked
                     // for null before release.
-                    if (ptr != null) {
-                        Module1.delete_array(ptr);
+                    if (fileName != null) {
+                        Module1.delete_array(fileName);
                     }
 
-                    if (ptr2 != null) {
-                        Module1.delete_array(ptr2);
+                    if (password != null) {
+                        Module1.delete_array(password);
                     }
 
-                    var pModelViewer = this.pModelViewer;
-                    var ptr3 = pModelViewer;
-                    var num = *(ushort*)((nint)ptr3 + 65274);
-                    // The model slot index at offset 65274 is clamped to 14999 before indexing the
-                    // 4-byte table at offset 56, so a larger stored index reads the last slot
-                    // instead of running past the table. A non-zero entry means a model is loaded
-                    // in that slot.
-                    if (*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)ptr3 + 56) != 0) {
+                    // A selected object means a model is loaded in the selected slot.
+                    if (Module1.ModelViewerGetSelectedObject(this.pModelViewer) != null) {
                         // The frame slider is only usable when the model reports more than one
                         // frame; with exactly one frame it stays disabled and its maximum, the last
                         // frame's index, is 0.
-                        this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer)) > 1u;
-                        var num2 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
-                        this.trackBar1.Maximum = (int)num2 - 1;
+                        this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer)) > 1u;
+                        var frameCount = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
+                        this.trackBar1.Maximum = frameCount - 1;
                         // Resetting Value to 0 fires ValueChanged, which shows frame 0 through
                         // U3DUpdateFrame.
                         this.trackBar1.Value = 0;
@@ -544,9 +537,7 @@ namespace ModelViewer
                 // Re-reads the slot after the dialog whether or not a file was chosen, so
                 // cancelling the dialog still leaves the menus matching whatever model is
                 // currently loaded.
-                SwitchModelLoadedState(*(int*)((int)(((*(ushort*)((nint)this.pModelViewer + 65274) < 14999u)
-                                              ? *(ushort*)((nint)this.pModelViewer + 65274)
-                                              : 14999) * 4u) + (nint)this.pModelViewer + 56) != 0);
+                SwitchModelLoadedState(Module1.ModelViewerGetSelectedObject(this.pModelViewer) != null);
             }
         }
 
@@ -558,62 +549,48 @@ namespace ModelViewer
         private unsafe void U3DMouseDown(object sender, MouseEventArgs e) {
 	        if (this.DragCameraTool.Checked) {
 		        if (e.Button == MouseButtons.Left) {
-			        var pModelViewer = this.pModelViewer;
-			        *((byte*)pModelViewer + 65284) = 1;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer + 65316));
+			        Module1.ModelViewerSetRotateCamera(this.pModelViewer, true);
 		        }
 
 		        if (e.Button == MouseButtons.Middle) {
-			        var pModelViewer2 = this.pModelViewer;
-			        *((byte*)pModelViewer2 + 65285) = 1;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer2 + 65316));
+			        Module1.ModelViewerSetPositionCamera(this.pModelViewer, true);
 		        }
 
 		        if (e.Button == MouseButtons.Right) {
-			        var pModelViewer3 = this.pModelViewer;
-			        *((byte*)pModelViewer3 + 65286) = 1;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer3 + 65316));
-			        *(float*)((nint)pModelViewer3 + 65312) = *(float*)((nint)pModelViewer3 + 65296);
+			        Module1.ModelViewerSetMoveCamera(this.pModelViewer, true);
 		        }
 	        } else {
 		        if (e.Button == MouseButtons.Left) {
 			        // In selection mode the left button selects and the right button clears the
 			        // selection, followed by a redraw.
-			        Module1.ModelViewerSelectMaterial(this.pModelViewer, Convert.ToBoolean(1));
+			        Module1.ModelViewerSelectMaterial(this.pModelViewer, true);
 			        Module1.ModelViewerRender(this.pModelViewer);
 		        }
 
 		        if (e.Button == MouseButtons.Right) {
-			        Module1.ModelViewerSelectMaterial(this.pModelViewer, Convert.ToBoolean(0));
+			        Module1.ModelViewerSelectMaterial(this.pModelViewer, false);
 			        Module1.ModelViewerRender(this.pModelViewer);
 		        }
 
-		        // Material menus are enabled only while the value at 65444 is non-zero after the
+		        // Material menus are enabled only while materials are selected after the
 		        // selection change.
 		        this.editmaterialsToolStripMenuItem.Enabled =
-			        Convert.ToBoolean(*(ushort*)((nint)this.pModelViewer + 65444));
+			        Module1.ModelViewerGetMaterialCount(this.pModelViewer) != 0;
 	        }
         }
 
         private unsafe void U3DMouseUp(object sender, MouseEventArgs e) {
 	        if (this.DragCameraTool.Checked) {
 		        if (e.Button == MouseButtons.Left) {
-			        var pModelViewer = this.pModelViewer;
-			        *((byte*)pModelViewer + 65284) = 0;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer + 65316));
+			        Module1.ModelViewerSetRotateCamera(this.pModelViewer, false);
 		        }
 
 		        if (e.Button == MouseButtons.Middle) {
-			        var pModelViewer2 = this.pModelViewer;
-			        *((byte*)pModelViewer2 + 65285) = 0;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer2 + 65316));
+			        Module1.ModelViewerSetPositionCamera(this.pModelViewer, false);
 		        }
 
 		        if (e.Button == MouseButtons.Right) {
-			        var pModelViewer3 = this.pModelViewer;
-			        *((byte*)pModelViewer3 + 65286) = 0;
-			        Module1.GetCursorPos((tagPOINT*)((nint)pModelViewer3 + 65316));
-			        *(float*)((nint)pModelViewer3 + 65312) = *(float*)((nint)pModelViewer3 + 65296);
+			        Module1.ModelViewerSetMoveCamera(this.pModelViewer, false);
 		        }
 	        }
         }
@@ -646,15 +623,15 @@ namespace ModelViewer
 		        this.OutputFile = fSaveEncrypted.OutputFile;
 		        this.Password = fSaveEncrypted.Password;
 		        this.ExportResources = fSaveEncrypted.ExportResources;
-		        var ptr = Module1.StringToCharArray(this.OutputFile);
-		        var ptr2 = Module1.StringToCharArray(this.Password);
-		        Module1.ModelViewerSaveModel(this.pModelViewer, ptr, ptr2, this.ExportResources);
-		        if (ptr != null) {
-			        Module1.delete_array(ptr);
+		        var fileName = Module1.StringToCharArray(this.OutputFile);
+		        var password = Module1.StringToCharArray(this.Password);
+		        Module1.ModelViewerSaveModel(this.pModelViewer, fileName, password, this.ExportResources);
+		        if (fileName != null) {
+			        Module1.delete_array(fileName);
 		        }
 
-		        if (ptr2 != null) {
-			        Module1.delete_array(ptr2);
+		        if (password != null) {
+			        Module1.delete_array(password);
 		        }
 
 		        // After a successful Save As, plain Save can reuse the stored file and password.
@@ -663,29 +640,19 @@ namespace ModelViewer
         }
 
         private unsafe void addInverseTangentSpaceMatricesToolStripMenuItem_Click(object sender, EventArgs e) {
-	        var pModelViewer = this.pModelViewer;
-	        var ptr = pModelViewer;
-	        var num = *(ushort*)((nint)ptr + 65274);
-	        if (*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)ptr + 56) != 0) {
-		        var pModelViewer2 = pModelViewer;
-		        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
-		        // Only runs when a model is loaded; the same clamped slot lookup as in OpenModel
+	        if (Module1.ModelViewerGetSelectedObject(this.pModelViewer) != null) {
+		        // Only runs when a model is loaded; the same selected object check as in OpenModel
 		        // guards every per-model action below.
-		        Module1.ObjectAddInverseTangentSpaceMatrices(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56));
+		        Module1.ObjectAddInverseTangentSpaceMatrices((int)Module1.ModelViewerGetSelectedObject(this.pModelViewer));
 		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
         }
 
         private unsafe void U3DUpdateFrame(object sender, EventArgs e) {
-	        var pModelViewer = this.pModelViewer;
-	        var ptr = pModelViewer;
-	        var num = *(ushort*)((nint)ptr + 65274);
-	        if (*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)ptr + 56) != 0) {
-		        var pModelViewer2 = pModelViewer;
-		        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
+	        if (Module1.ModelViewerGetSelectedObject(this.pModelViewer) != null) {
 		        // The slider value is passed as the frame number; the two zero arguments are
 		        // passed unchanged.
-		        Module1.ObjectSetFrame(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56),
+		        Module1.ObjectSetFrame((int)Module1.ModelViewerGetSelectedObject(this.pModelViewer),
 			        this.trackBar1.Value, 0f, 0f);
 		        Module1.ModelViewerRender(this.pModelViewer);
 	        }
@@ -696,19 +663,14 @@ namespace ModelViewer
         }
 
         private unsafe void addLevelOfDetailLoDToolStripMenuItem_Click(object sender, EventArgs e) {
-	        var pModelViewer = this.pModelViewer;
-	        var ptr = pModelViewer;
-	        var num = *(ushort*)((nint)ptr + 65274);
-	        if (*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)ptr + 56) != 0) {
+	        if (Module1.ModelViewerGetSelectedObject(this.pModelViewer) != null) {
 		        using (var addLod = new AddLod()) {
 			        addLod.ShowDialog();
 			        // Nothing is added when the LoD dialog is dismissed without confirming.
 			        if (addLod.AddLoD) {
 				        var cameraDistance = addLod.CameraDistance;
 				        var chosenLoD = addLod.ChosenLoD;
-				        var pModelViewer2 = this.pModelViewer;
-				        var num2 = *(ushort*)((nint)pModelViewer2 + 65274);
-				        Module1.ObjectAddLevelOfDetail(*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)pModelViewer2 + 56), cameraDistance,
+				        Module1.ObjectAddLevelOfDetail((int)Module1.ModelViewerGetSelectedObject(this.pModelViewer), cameraDistance,
 					        chosenLoD);
 			        }
 		        }
@@ -735,30 +697,25 @@ namespace ModelViewer
                 return;
             }
 
-            var ptr = Module1.StringToCharArray(openFileDialog.FileName);
-            var ptr2 = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
-            var pModelViewer = this.pModelViewer;
-            var num = *(ushort*)((nint)pModelViewer + 65274);
-            Module1.ObjectAddFrameFromModel(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56), ptr, ptr2);
-            if (ptr2 != null) {
-                Module1.delete_array(ptr2);
+            var fileName = Module1.StringToCharArray(openFileDialog.FileName);
+            var password = Module1.StringToCharArray(GetFilePassword(openFileDialog.FileName));
+            Module1.ObjectAddFrameFromModel((int)Module1.ModelViewerGetSelectedObject(this.pModelViewer), fileName, password);
+            if (password != null) {
+                Module1.delete_array(password);
             }
 
-            if (ptr != null) {
-                Module1.delete_array(ptr);
+            if (fileName != null) {
+                Module1.delete_array(fileName);
             }
 
-            var pModelViewer2 = this.pModelViewer;
-            var ptr3 = pModelViewer2;
-            var num2 = *(ushort*)((nint)ptr3 + 65274);
             // If the slot is empty after the add, the slider is left as it was.
-            if (*(int*)((int)(((num2 < 14999u) ? num2 : 14999u) * 4u) + (nint)ptr3 + 56) == 0) {
+            if (Module1.ModelViewerGetSelectedObject(this.pModelViewer) == null) {
                 return;
             }
 
-            this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(pModelViewer2)) > 1u;
-            var num3 = (uint)Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
-            this.trackBar1.Maximum = (int)num3 - 1;
+            this.trackBar1.Enabled = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer)) > 1u;
+            var frameCount = Module1.ObjectGetFrameCount(Module1.ModelViewerGetSelectedObject(this.pModelViewer));
+            this.trackBar1.Maximum = frameCount - 1;
             this.trackBar1.Value = 0;
         }
 
@@ -781,11 +738,9 @@ namespace ModelViewer
         }
 
         private unsafe void enableVertextweeningToolStripMenuItem_Click(object sender, EventArgs e) {
-	        var pModelViewer = this.pModelViewer;
-	        var num = *(ushort*)((nint)pModelViewer + 65274);
 	        // Unlike the other geometry actions, this one does not check that a model is loaded
 	        // before calling into the native side.
-	        Module1.ObjectEnableVertexTweening(*(int*)((int)(((num < 14999u) ? num : 14999u) * 4u) + (nint)pModelViewer + 56));
+	        Module1.ObjectEnableVertexTweening((int)Module1.ModelViewerGetSelectedObject(this.pModelViewer));
 	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
@@ -812,11 +767,11 @@ namespace ModelViewer
         }
 
         private unsafe void SaveFile(object sender, EventArgs e) {
-	        var ptr = Module1.StringToCharArray(this.OutputFile);
-	        var ptr2 = Module1.StringToCharArray(this.Password);
-	        Module1.ModelViewerSaveModel(this.pModelViewer, ptr, ptr2, this.ExportResources);
-	        Module1.delete_array(ptr);
-	        Module1.delete_array(ptr2);
+	        var fileName = Module1.StringToCharArray(this.OutputFile);
+	        var password = Module1.StringToCharArray(this.Password);
+	        Module1.ModelViewerSaveModel(this.pModelViewer, fileName, password, this.ExportResources);
+	        Module1.delete_array(fileName);
+	        Module1.delete_array(password);
         }
 
         private unsafe void saveScreenshotToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -824,10 +779,10 @@ namespace ModelViewer
 	        saveFileDialog.Filter = "Bitmaps (*.bmp)|*.bmp|Portable network graphics (*.png)|*.png|JPEG image files (*.jpg)|*.jpg";
 	        saveFileDialog.ShowDialog();
 	        if (saveFileDialog.FileName != null && saveFileDialog.FileName.Length > 2) {
-		        var ptr = Module1.StringToCharArray(saveFileDialog.FileName);
+		        var fileName = Module1.StringToCharArray(saveFileDialog.FileName);
 		        Module1.ModelViewerRender(this.pModelViewer);
-		        Module1.Ultimate3DSaveScreenshot((CUltimate3D*)this.pModelViewer, ptr);
-		        Module1.delete_array(ptr);
+		        Module1.Ultimate3DSaveScreenshot((CUltimate3D*)this.pModelViewer, fileName);
+		        Module1.delete_array(fileName);
 	        }
         }
 
@@ -906,14 +861,14 @@ namespace ModelViewer
 		        return;
 	        }
 
-	        var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+	        var fileName = Module1.StringToCharArray(openFileDialog.FileName);
 	        // Each material loads the texture itself, so each holds its own reference.
 	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
-		        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), ptr);
+		        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), fileName);
 		        Module1.MaterialSetTexture(GetSelectedMaterial(i), 0, iTexture, true);
 	        }
 
-	        Module1.delete_array(ptr);
+	        Module1.delete_array(fileName);
 	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
@@ -940,9 +895,9 @@ namespace ModelViewer
 	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
 		        var material = GetSelectedMaterial(i);
 		        for (uint stage = 0; stage < nTextureStage; stage++) {
-			        var ptr = Module1.StringToCharArray(textureFile[stage]);
-			        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), ptr);
-			        Module1.delete_array(ptr);
+			        var fileName = Module1.StringToCharArray(textureFile[stage]);
+			        var iTexture = Module1.TextureManagerLoadTexture(Module1.Ultimate3DGetTextureManager((CUltimate3D*)this.pModelViewer), fileName);
+			        Module1.delete_array(fileName);
 			        Module1.MaterialSetTexture(material, stage, iTexture, true);
 			        Module1.MaterialSetTexCoordSet(material, stage, texCoordSet[stage]);
 			        Module1.MaterialSetTextureOperation(material, stage, (_D3DTEXTUREOP)textureOperation[stage]);
@@ -960,12 +915,12 @@ namespace ModelViewer
 		        return;
 	        }
 
-	        var ptr = Module1.StringToCharArray(openFileDialog.FileName);
+	        var fileName = Module1.StringToCharArray(openFileDialog.FileName);
 	        for (ushort i = 0; i < Module1.ModelViewerGetMaterialCount(this.pModelViewer); i++) {
-		        Module1.MaterialLoadEffect(GetSelectedMaterial(i), ptr);
+		        Module1.MaterialLoadEffect(GetSelectedMaterial(i), fileName);
 	        }
 
-	        Module1.delete_array(ptr);
+	        Module1.delete_array(fileName);
 	        Module1.ModelViewerRender(this.pModelViewer);
         }
 
