@@ -383,11 +383,10 @@ internal partial class Module1
         ushort index;
         string result;
         sbyte first;
-        string empty = "";
-        result = empty;
+        result = "";
         if (StringIn == null)
         {
-            return empty;
+            return result;
         }
         index = 0;
         first = *StringIn;
@@ -472,12 +471,12 @@ internal partial class Module1
 
     internal static float tanf(float _X)
     {
-        return (float)Math.Tan((double)_X);
+        return (float)Math.Tan(_X);
     }
 
     internal static float tan(float _X)
     {
-        return (float)Math.Tan((double)_X);
+        return (float)Math.Tan(_X);
     }
 
     internal static unsafe CMatrix4x4* Matrix4x4FromD3DMatrix(CMatrix4x4* matrix, _D3DMATRIX* rRHS)
@@ -523,7 +522,7 @@ internal partial class Module1
         *(float*)((nint)matrix + 44) = 1f;
         double depthRange, farPlane;
         // yScale = 1 / tan(fov / 2), where the field of view is in radians.
-        float scaleY = (float)(1d / (float)Math.Tan((double)(FieldOfViewVertical * 0.5f)));
+        float scaleY = (float)(1d / (float)Math.Tan(FieldOfViewVertical * 0.5f));
         *(float*)((nint)matrix + 20) = scaleY;
         *(float*)matrix = (float)((double)scaleY / (double)AspectRatio);
         farPlane = FarClippingPlane;
@@ -619,7 +618,7 @@ internal partial class Module1
 
     internal static float acosf(float _X)
     {
-        return (float)Math.Acos((double)_X);
+        return (float)Math.Acos(_X);
     }
 
     /// <summary>
@@ -720,7 +719,7 @@ internal partial class Module1
         double second = *(float*)((nint)matrix + 4);
         first = *(float*)matrix;
         third = *(float*)((nint)matrix + 8);
-        return (float)Math.Sqrt((double)(float)(first * first + second * second + third * third));
+        return (float)Math.Sqrt((float)(first * first + second * second + third * third));
     }
 
     internal static unsafe float Matrix4x4GetScaleY(CMatrix4x4* matrix)
@@ -729,7 +728,7 @@ internal partial class Module1
         double second = *(float*)((nint)matrix + 20);
         first = *(float*)((nint)matrix + 16);
         third = *(float*)((nint)matrix + 24);
-        return (float)Math.Sqrt((double)(float)(first * first + second * second + third * third));
+        return (float)Math.Sqrt((float)(first * first + second * second + third * third));
     }
 
     internal static unsafe float Matrix4x4GetScaleZ(CMatrix4x4* matrix)
@@ -738,7 +737,7 @@ internal partial class Module1
         double second = *(float*)((nint)matrix + 36);
         first = *(float*)((nint)matrix + 32);
         third = *(float*)((nint)matrix + 40);
-        return (float)Math.Sqrt((double)(float)(first * first + second * second + third * third));
+        return (float)Math.Sqrt((float)(first * first + second * second + third * third));
     }
 
     /// <summary>
@@ -795,7 +794,7 @@ internal partial class Module1
         {
             wSquare = wRaw;
         }
-        *(float*)((nint)quaternion + 12) = (float)System.Math.Sqrt((double)wSquare) * 0.5f;
+        *(float*)((nint)quaternion + 12) = (float)Math.Sqrt(wSquare) * 0.5f;
         xRaw = (float)((double)(*(float*)rMatrix) - (double)(*(float*)((nint)rMatrix + 20)) - *(float*)((nint)rMatrix + 40) + 1d);
         if (0d > xRaw)
         {
@@ -815,7 +814,7 @@ internal partial class Module1
         {
             xNegative = 0;
         }
-        *(float*)quaternion = (float)((float)System.Math.Sqrt((double)xSquare) * 0.5 * (1d - (float)xNegative * 2d));
+        *(float*)quaternion = (float)((float)Math.Sqrt(xSquare) * 0.5 * (1d - (float)xNegative * 2d));
         yRaw = (float)((double)(*(float*)((nint)rMatrix + 20)) - (double)(*(float*)rMatrix) - *(float*)((nint)rMatrix + 40) + 1d);
         if (0d > yRaw)
         {
@@ -834,7 +833,7 @@ internal partial class Module1
         {
             yNegative = 0;
         }
-        *(float*)((nint)quaternion + 4) = (float)((float)System.Math.Sqrt((double)ySquare) * 0.5 * (1d - (float)yNegative * 2d));
+        *(float*)((nint)quaternion + 4) = (float)((float)Math.Sqrt(ySquare) * 0.5 * (1d - (float)yNegative * 2d));
         // z uses _33 - _11 - _22 + 1, reusing the diagonal sum computed above.
         zRaw = (float)(*(float*)((nint)rMatrix + 40) - diagonal + 1d);
         if (0d > zRaw)
@@ -854,7 +853,7 @@ internal partial class Module1
         {
             zNegative = 0;
         }
-        *(float*)((nint)quaternion + 8) = (float)((float)System.Math.Sqrt((double)zSquare) * 0.5 * (1d - (float)zNegative * 2d));
+        *(float*)((nint)quaternion + 8) = (float)((float)Math.Sqrt(zSquare) * 0.5 * (1d - (float)zNegative * 2d));
         // Called after all four components are written, so it sees the finished quaternion.
         QuaternionNormalize(quaternion);
         return quaternion;
