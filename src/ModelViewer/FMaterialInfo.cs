@@ -11,7 +11,7 @@ namespace ModelViewer {
     public unsafe FMaterialInfo(int nMaterial, sbyte** pMaterialName, int* piMaterial, sbyte** pMaterialTexture): 
       base() {
       #region Block to dispose of the form if construction fails.
-      Boolean CsAPI_bSkipDispose = false;
+      Boolean bSkipDispose = false;
       try {
       #endregion
       InitializeComponent();
@@ -43,9 +43,9 @@ namespace ModelViewer {
       #region Block to dispose of the form if construction fails.
       // Reached only if everything above ran without throwing; otherwise the finally block
       // disposes the partly built form.
-      CsAPI_bSkipDispose = true;
+      bSkipDispose = true;
       } finally {
-        if (!CsAPI_bSkipDispose) {
+        if (!bSkipDispose) {
           base.Dispose(true);
         }
       }
@@ -61,7 +61,7 @@ namespace ModelViewer {
     private System.Windows.Forms.DataGridViewTextBoxColumn ValueColumn;
 
     /// Clean up any resources being used.
-    private void dispose() {
+    private void DisposeComponents() {
       if (components != null) {
         components.Dispose();
       }
@@ -157,13 +157,13 @@ namespace ModelViewer {
       Close();
     }
 
-    protected override void Dispose(Boolean CsAPI_Disposing) {
-      if (CsAPI_Disposing) {
+    protected override void Dispose(Boolean disposing) {
+      if (disposing) {
         #region Block to ensure component disposal.
         try {
         #endregion
         // The finally ensures base.Dispose still runs if disposing the components throws.
-        dispose();
+        DisposeComponents();
         #region Block to ensure base class resource disposal.
         } finally {
           base.Dispose(true);
