@@ -8,7 +8,7 @@ internal partial class Module1
 {
     internal static unsafe CModelViewer* ModelViewerConstruct(CModelViewer* modelViewer)
     {
-        for (int i = 0; i < 65448; i++)
+        for (int i = 0; i < sizeof(CModelViewer); i++)
         {
             ((byte*)modelViewer)[i] = 0;
         }
@@ -27,7 +27,7 @@ internal partial class Module1
         SafeDeleteObject(&obj);
         *slot = 0;
         *(short*)((nint)modelViewer + 65444) = 0;
-        obj = (CObject*)new_array(380);
+        obj = (CObject*)new_array((uint)sizeof(CObject));
         ObjectLoad(obj, (CGlobal*)*(int*)((nint)modelViewer + 4), FileName, Password);
         if (!ObjectIsLoaded(obj))
         {

@@ -23,7 +23,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Ultimate3DInitialize(CUltimate3D* ultimate3D, int Width, int Height)
     {
-        CGlobal* global = (CGlobal*)new_array(42960);
+        CGlobal* global = (CGlobal*)new_array((uint)sizeof(CGlobal));
         // MaxSimultaneousTextures of the caps at +4.
         *(int*)((nint)global + 4 + 152) = 8;
         GlobalSetRenderState(global, _D3DRENDERSTATETYPE.D3DRS_FILLMODE, 3);
@@ -124,7 +124,7 @@ internal partial class Module1
         }
         if (free < 2000)
         {
-            CTexture* texture = (CTexture*)new_array(8);
+            CTexture* texture = (CTexture*)new_array((uint)sizeof(CTexture));
             *(int*)texture = (int)StringToCharArray(path);
             *(int*)((nint)texture + 4) = 1;
             *(int*)((nint)textureManager + 8 + free * 4) = (int)texture;
@@ -146,7 +146,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CMaterial* MaterialConstruct(CGlobal* global, string Name)
     {
-        CMaterial* material = (CMaterial*)new_array(188);
+        CMaterial* material = (CMaterial*)new_array((uint)sizeof(CMaterial));
         *(int*)((nint)material + 8) = (int)global;
         for (int i = 0; i < 4; i++)
         {
@@ -252,7 +252,7 @@ internal partial class Module1
         {
             return;
         }
-        CObject* other = (CObject*)new_array(380);
+        CObject* other = (CObject*)new_array((uint)sizeof(CObject));
         ObjectLoad(other, (CGlobal*)*(int*)((nint)obj + ObjectGlobal), FileName, Password);
         if (ObjectIsLoaded(other) && ObjectGetVertexCount(other) == ObjectGetVertexCount(obj))
         {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 
 internal partial class Module1
@@ -127,7 +128,7 @@ internal partial class Module1
     /// plain body, then the body XOR-ed with the password. With ExportResources each texture and
     /// effect file is copied beside the output and named without its folder.
     /// </summary>
-    internal static unsafe void ModelViewerSaveModel(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe void ModelViewerSaveModel(CModelViewer* modelViewer, sbyte* FileName, sbyte* Password, [MarshalAs(UnmanagedType.U1)]
     bool ExportResources)
     {
         CObject* obj = ModelViewerGetSelectedObject(modelViewer);

@@ -17,7 +17,7 @@ internal static unsafe class Viewer
 {
     public static Form1 Start(out CModelViewer* modelViewer)
     {
-        modelViewer = Module1.ModelViewerConstruct((CModelViewer*)Module1.new_array(65448));
+        modelViewer = Module1.ModelViewerConstruct((CModelViewer*)Module1.new_array((uint)sizeof(CModelViewer)));
         var form = new Form1(modelViewer);
         form.Show();
         Application.DoEvents();
